@@ -1,0 +1,53 @@
+using UnityEngine;
+using System.Collections;
+
+public class AnimationManager : MonoBehaviour
+{
+    bool isReseting=false;
+    int lastWidth = Screen.width;
+    /// <summary>
+    /// Keeps the window at a 5:4 aspect ratio (width / height = 1.25), fixing the height after a
+    /// width change and otherwise the width.
+    /// </summary>
+    void LateUpdate()
+    {
+        float hgt = Screen.width;
+        float wdth = Screen.height;
+        // Width and height are swapped into oddly named variables; the ratio is still width over
+        // height.
+        if ((hgt / wdth) - 1.25f > float.Epsilon || (hgt / wdth) - 1.25f < -float.Epsilon)
+        {
+
+            if (!isReseting)
+            {
+                if (Screen.width != lastWidth)
+                {
+                    StartCoroutine(SetResolution(true));
+                    lastWidth = Screen.width;
+                }
+                else
+                {
+                    StartCoroutine(SetResolution(false));
+                }
+            }
+        }
+    }
+    IEnumerator SetResolution(bool width)
+    {
+        // isReseting blocks new resizes for half a second so the resize can settle before the
+        // ratio is checked again.
+        isReseting = true;
+        Screen.fullScreen = !Screen.fullScreen;
+        if (width)
+        {
+            // 0.8 is 4/5, e.g. a width of 1000 gives a height of 800.
+            Screen.SetResolution(Screen.width, Mathf.RoundToInt(Screen.width * .80f), false);
+        }
+        else
+        {
+            Screen.SetResolution(Mathf.RoundToInt(Screen.height * 1.25f), Screen.height, false);
+        }
+        yield return new WaitForSeconds(.5f);
+        isReseting = false;
+    }
+}

@@ -1,0 +1,17 @@
+// Stand-in for Unity's engine: the size of the game's window, which nothing draws.
+namespace UnityEngine
+{
+    public static class Screen
+    {
+        public static int width { get; private set; } = 1024;
+        public static int height { get; private set; } = 768;
+        public static bool fullScreen { get; set; }
+
+        public static void SetResolution(int width, int height, bool fullscreen)
+        {
+            Screen.width = width;
+            Screen.height = height;
+            fullScreen = fullscreen;
+        }
+    }
+}

@@ -49,7 +49,9 @@ namespace UnityEngine
                 levelTime = 0;
             }
             Input.NextFrame();
-            foreach (MonoBehaviour script in Scripts())
+            // Scripts made during the frame start in the next one, so one list serves the frame.
+            MonoBehaviour[] scripts = objects.SelectMany(gameObject => gameObject.components.OfType<MonoBehaviour>()).ToArray();
+            foreach (MonoBehaviour script in scripts)
             {
                 if (!script.started && Runs(script))
                 {
@@ -57,7 +59,7 @@ namespace UnityEngine
                     Send(script, "Start");
                 }
             }
-            foreach (MonoBehaviour script in Scripts())
+            foreach (MonoBehaviour script in scripts)
             {
                 if (script.started && Runs(script))
                 {
@@ -72,7 +74,7 @@ namespace UnityEngine
                 }
             }
             coroutines.RemoveAll(coroutine => coroutine.done);
-            foreach (MonoBehaviour script in Scripts())
+            foreach (MonoBehaviour script in scripts)
             {
                 if (script.started && Runs(script))
                 {
@@ -169,11 +171,6 @@ namespace UnityEngine
             {
                 MarkDestroyed(child.gameObject);
             }
-        }
-
-        static MonoBehaviour[] Scripts()
-        {
-            return objects.ToArray().SelectMany(gameObject => gameObject.components.OfType<MonoBehaviour>()).ToArray();
         }
 
         static bool Runs(MonoBehaviour script)

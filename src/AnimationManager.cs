@@ -13,9 +13,10 @@ public class AnimationManager : MonoBehaviour
     {
         float hgt = Screen.width;
         float wdth = Screen.height;
-        // Width and height are swapped into oddly named variables; the ratio is still width over
-        // height.
-        if ((hgt / wdth) - 1.25f > float.Epsilon || (hgt / wdth) - 1.25f < -float.Epsilon)
+        // Width and height are swapped into oddly named variables. The sizes are whole pixels, so
+        // the window counts as 5:4 when its height is 4/5 of its width, rounded as SetResolution
+        // rounds it.
+        if (Mathf.RoundToInt(hgt * .80f) != wdth)
         {
 
             if (!isReseting)

@@ -55,8 +55,11 @@ public class PauseGame : MonoBehaviour
                 {
                     ingame.volume *= 3;
                     intromusic.volume *= 3;
-                    // The control menu is hidden too, so Escape can unpause from that screen.
+                    // The control menu and the confirmations are hidden too, so Escape can unpause
+                    // from those screens.
                     controlMenu.SetActive(false);
+                    confirmation.SetActive(false);
+                    restartConfirmation.SetActive(false);
                     pauseMenu.SetActive(false);
                     gamePaused = false;
                     Time.timeScale = 1;

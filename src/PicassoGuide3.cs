@@ -91,9 +91,9 @@ public class PicassoGuide3 : MonoBehaviour
     {
         var remainingDistance = (transform.position - end).sqrMagnitude;
 
-        // 7456.3 is a squared distance, about 86.35 units. The loop runs only while Picasso is
-        // farther than that from the target.
-        while (remainingDistance > 7456.3)
+        // 1.604 is a squared distance, so movement stops about 1.27 units short, as in the other
+        // guides.
+        while (remainingDistance > 1.604f)
         {
             // This moves 2 units per second in scaled time through the rigidbody.
             Vector3 newPosition = Vector3.MoveTowards(body.position, end, 2f * Time.deltaTime);

@@ -22,6 +22,8 @@ public class Player : MonoBehaviour {
     public float runSpeed = 10f;
     public List<Blocks> blocks = new List<Blocks>(); 
     private BoardManager boardManager;
+    // The slide under way; a new one stops it, so that two never move the body at once.
+    private Coroutine movement;
 
     public AudioSource mainTheme;
     public AudioSource intro;
@@ -64,7 +66,8 @@ public class Player : MonoBehaviour {
                 float xValue = Mathf.Round(transform.position.x + 1);
                 moving.Play();
                 // Move the player
-                StartCoroutine(Movement(new Vector2(xValue, transform.position.y)));
+                if(movement != null) StopCoroutine(movement);
+                movement = StartCoroutine(Movement(new Vector2(xValue, transform.position.y)));
             }
         } else if (Input.GetKeyDown("left")) {
             if(Mathf.RoundToInt(transform.position.x) > 0) {
@@ -73,7 +76,8 @@ public class Player : MonoBehaviour {
                 moving.Play();
 
                 // Move the player
-                StartCoroutine(Movement(new Vector2(xValue, transform.position.y)));
+                if(movement != null) StopCoroutine(movement);
+                movement = StartCoroutine(Movement(new Vector2(xValue, transform.position.y)));
             }
         } else if (Input.GetKeyDown("space")) {
             // The column index is the rounded x, so it must match the addresses
@@ -108,6 +112,7 @@ public class Player : MonoBehaviour {
             weapon = null;
             carriedObject = null;
             animator.SetBool("hasBlock", false);
+            animator.SetBool("hasObject", false);
         }
     }
 

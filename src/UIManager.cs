@@ -60,7 +60,7 @@ public class UIManager : MonoBehaviour {
             
             if(element.GetComponentInChildren<ParticleSystem>() != null) {
                 var main = element.GetComponentInChildren<ParticleSystem>().main;
-                main.startColor = new Color(107, 255, 64, 255);
+                main.startColor = new Color(107 / 255f, 1f, 64 / 255f, 1f);
             }
         }
         
@@ -103,6 +103,7 @@ public class UIManager : MonoBehaviour {
     public void BackToMenu() {
         menuButtonSound.Play();
         three.SetActive(false);
+        four.SetActive(false);
         credits.SetActive(false);
 
         exit.SetActive(false);
@@ -158,9 +159,10 @@ public class UIManager : MonoBehaviour {
         float width = Screen.width;
         float height = Screen.height;
 
-        // The window must be 5:4 (1.25, such as 1200 by 960). If the width changed, the height is
+        // The window must be 5:4 (1.25, such as 1200 by 960), to the whole pixel: its height is 4/5
+        // of its width, rounded as SetResolution rounds it. If the width changed, the height is
         // derived from it; otherwise the width is derived from the height.
-        if((width/height - 1.25f > float.Epsilon) || (width / height - 1.25f < -float.Epsilon)) {
+        if(Mathf.RoundToInt(width * .8f) != height) {
             // isReseting blocks a second resize while the last one is still settling.
             if(!isReseting) {
                 if(Screen.width != lastWidth) {

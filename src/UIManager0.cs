@@ -52,7 +52,7 @@ public class UIManager0 : MonoBehaviour {
 
         // Same 5:4 enforcement as UIManager: width changes fix the height, otherwise the height
         // fixes the width.
-        if((width/height - 1.25f > float.Epsilon) || (width / height - 1.25f < -float.Epsilon)) {
+        if(Mathf.RoundToInt(width * .8f) != height) {
             if(!isReseting) {
                 if(Screen.width != lastWidth) {
                     StartCoroutine(SetResolution(true));

@@ -64,7 +64,7 @@ public class UIManager2 : MonoBehaviour {
         float height = Screen.height;
 
         // Same 5:4 enforcement as the other UI managers.
-        if((width/height - 1.25f > float.Epsilon) || (width / height - 1.25f < -float.Epsilon)) {
+        if(Mathf.RoundToInt(width * .8f) != height) {
             if(!isReseting) {
                 if(Screen.width != lastWidth) {
                     StartCoroutine(SetResolution(true));

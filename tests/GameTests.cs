@@ -124,6 +124,12 @@ public class GameTests : IDisposable
             Assert.Equal((1000, 800), (Screen.width, Screen.height));
             Run("wait 0.5", "resize 1000 900", "wait 0.1");
             Assert.Equal((1125, 900), (Screen.width, Screen.height));
+            // A width whose 4/5 is no whole pixel is set back once, then left alone.
+            Run("wait 0.5", "resize 1001 700", "wait 0.6");
+            Assert.Equal((1001, 801), (Screen.width, Screen.height));
+            Screen.fullScreen = true;
+            Run("wait 0.6");
+            Assert.True(Screen.fullScreen);
         }
     }
 
@@ -174,6 +180,7 @@ public class GameTests : IDisposable
         Assert.True(Active("Four"));
         Run("click UIManager.BackToMenu");
         Assert.True(Active("Picasso") && Active("Exit Button"));
+        Assert.False(Active("Four"));
 
         Run("click StoryManager.OpenOne");
         Assert.True(Active("One"));
@@ -205,12 +212,17 @@ public class GameTests : IDisposable
 
         Host.Start("TitleScene");
         GameObject idle = Find("Idle Block");
-        Run("wait 2.5");
+        Run("wait 1.5");
+        Assert.Same(Find("Picasso Guide 3").transform, Find("Guide Block 3").transform.parent);
+        Assert.True(Find("Guide Block 3").GetComponentInChildren<ParticleSystem>().isPlaying);
+        Run("wait 1");
         Assert.True(Find("Picasso Guide 2").transform.position.x > 1f);
         Assert.Equal(Find("Picasso Guide 2").transform.position.x, Find("Guide Block 2").transform.position.x);
         Assert.True(idle.transform.position.y < 1f);
         Assert.Equal(-1.6f, Find("Idle Block 2").transform.position.y, 3);
-        Assert.True(Find("Guide Block 3").GetComponentInChildren<ParticleSystem>().isPlaying);
+        Assert.True(Find("Picasso Guide 3").transform.position.x > -4f);
+        Assert.Equal(Find("Picasso Guide 3").transform.position.x, Find("Guide Block 3").transform.position.x);
+        Assert.False(Find("Guide Block 3").GetComponentInChildren<ParticleSystem>().isPlaying);
         Run("wait 2.6");
         Assert.False(idle.activeSelf);
         Assert.Equal(-1f, Find("Picasso Guide 2").transform.position.x);
@@ -298,7 +310,7 @@ public class GameTests : IDisposable
     public void PlayerCarriesAStackToAnotherColumnAndBreaksIt()
     {
         BoardManager board = QuietBoard();
-        BuildStacks(board, 4, new[] { 0, 1 });
+        BuildStacks(board, 4, new[] { 0, 1 }, new int[0], new[] { 0, 0, 0 });
         Player player = Find<Player>();
         Blocks bottom = board.AccessStack(4).GetBlocks()[0];
         Run("key space");
@@ -314,6 +326,11 @@ public class GameTests : IDisposable
         Run("key space", "key down", "wait 0.05");
         Assert.True(bottom == null);
         Assert.Null(Find<Blocks>());
+        Run("key right", "wait 0.2", "key space");
+        Assert.Contains("hasObject", player.GetComponent<Animator>().boolsSet);
+        Run("key down", "wait 0.05");
+        Assert.Null(Find<Ammo>());
+        Assert.Empty(player.GetComponent<Animator>().boolsSet);
     }
 
     [Fact]
@@ -480,7 +497,8 @@ public class GameTests : IDisposable
         Assert.True(Active("Quit Confirmation"));
         Run("click PauseGame.BackToPause", "click PauseGame.RestartConfirm");
         Assert.True(Active("Restart Confirmation"));
-        Run("click PauseGame.BackToPause", "key escape");
+        Assert.False(Active("Quit Confirmation"));
+        Run("key escape");
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(0.9f, theme.volume, 3);
         Assert.True(Active("Pause Button"));

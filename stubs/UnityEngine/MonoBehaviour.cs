@@ -24,5 +24,13 @@ namespace UnityEngine
             coroutine.Step();
             return coroutine;
         }
+
+        /// <summary>
+        /// Ends the routine where it waits; one already ended is left as it is.
+        /// </summary>
+        public void StopCoroutine(Coroutine routine)
+        {
+            routine.done = true;
+        }
     }
 }

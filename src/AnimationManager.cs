@@ -11,12 +11,11 @@ public class AnimationManager : MonoBehaviour
     /// </summary>
     void LateUpdate()
     {
-        float hgt = Screen.width;
-        float wdth = Screen.height;
-        // Width and height are swapped into oddly named variables. The sizes are whole pixels, so
-        // the window counts as 5:4 when its height is 4/5 of its width, rounded as SetResolution
-        // rounds it.
-        if (Mathf.RoundToInt(hgt * .80f) != wdth)
+        float width = Screen.width;
+        float height = Screen.height;
+        // The sizes are whole pixels, so the window counts as 5:4 when its height is 4/5 of its
+        // width, rounded as SetResolution rounds it.
+        if (Mathf.RoundToInt(width * .80f) != height)
         {
 
             if (!isReseting)

@@ -34,7 +34,7 @@ public class BoardManager : MonoBehaviour
     private float maximumEnemies;
     private float minimumBlocks;
     private float maximumBlocks;
-    private GameObject splatter;
+    private GameObject pauser;
 
     private List<GameObject> allItemsList = new List<GameObject>();
 
@@ -210,7 +210,7 @@ public class BoardManager : MonoBehaviour
 
     public void GenerateWeapon(int type, int location)
     {
-        splatter.GetComponent<PauseGame>().PlayWeapon();
+        pauser.GetComponent<PauseGame>().PlayWeapon();
         GameObject instance = Instantiate(weapons[type], new Vector3(location, 1.1f, 0.0f), Quaternion.identity);
         allItemsList.Add(instance);
     }
@@ -245,7 +245,7 @@ public class BoardManager : MonoBehaviour
         maximumBlocks = 5f;
         nextUpdate = 1f;
         nextEnemyUpdate = 25f;
-        splatter = GameObject.FindGameObjectWithTag("Pauser");
+        pauser = GameObject.FindGameObjectWithTag("Pauser");
         singles = true;
         allItemsList = null;
         allItemsList = new List<GameObject>();
@@ -253,7 +253,7 @@ public class BoardManager : MonoBehaviour
 
     public void EnemyKilled()
     {
-        splatter.GetComponent<PauseGame>().PlaySplat();
+        pauser.GetComponent<PauseGame>().PlaySplat();
         enemiesKilled++;
         // After 14 kills, singles are turned off and the enemy timer is reset to 14..16 seconds.
         if (enemiesKilled==14)

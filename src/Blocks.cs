@@ -111,7 +111,7 @@ public class Blocks : MonoBehaviour
             transform.localPosition = new Vector3(0f, 0.3f, 1.0f);
         }
         // A block that lands on a column holding a weapon is destroyed instead of stacked.
-        if (stack.GetWeapon())
+        if (stack.HasWeapon())
         {
             Destroy(this.gameObject);
         }
@@ -144,7 +144,7 @@ public class Blocks : MonoBehaviour
         Stacks stack = boardManager.AccessStack(position);
         // The particles turn green over an empty column with no weapon and red otherwise; the
         // color flag makes changeColor run only when the state changes.
-        if (stack.GetBlocks().Count == 0 && !stack.GetWeapon())
+        if (stack.GetBlocks().Count == 0 && !stack.HasWeapon())
         {
             if (!color)
             {

@@ -90,10 +90,10 @@ public class Player : MonoBehaviour {
                 // blocks and no weapon, otherwise the press does nothing.
                 if(carriedObjectIsWeapon) {
                     Drop();
-                } else if(stack.GetBlocks().Count == 0 && !stack.GetWeapon()) {
+                } else if(stack.GetBlocks().Count == 0 && !stack.HasWeapon()) {
                     Drop();
                 }
-            } else if(stack.GetWeapon()) {
+            } else if(stack.HasWeapon()) {
                 carriedObjectIsWeapon = true;
                 // Layer 10 holds weapons and layer 9 holds blocks; Pickup compares the mask
                 // against 1 << 9 to choose its branch, so both values must stay in step.
@@ -120,7 +120,7 @@ public class Player : MonoBehaviour {
         int stackAddress = Mathf.RoundToInt(transform.position.x);
         Stacks stack = boardManager.AccessStack(stackAddress);
 
-        if(stack.GetWeapon()) {
+        if(stack.HasWeapon()) {
             stack.Fire();
         }
     }
@@ -209,7 +209,7 @@ public class Player : MonoBehaviour {
                 yPos = 1f - transform.position.y;
                 animator.SetBool("hasBlock", true);
             } else {
-                weapon = stack.SaveWeapon();
+                weapon = stack.GetWeapon();
                 weapon.DisableCollider();
                 stack.ClearWeapon();
 

@@ -71,7 +71,7 @@ public class Stacks {
         weapon = newWeapon;
     }
 
-    public Ammo SaveWeapon() {
+    public Ammo GetWeapon() {
         return weapon;
     }
 
@@ -80,7 +80,7 @@ public class Stacks {
         isWeapon = false;
     }
 
-    public bool GetWeapon() {
+    public bool HasWeapon() {
         return isWeapon;
     }
 	//Add a block to a stack

@@ -257,7 +257,7 @@ public class GameTests : IDisposable
         for (int column = 0; column < 9; column++)
         {
             Assert.Empty(GameManager.instance.boardScript.AccessStack(column).GetBlocks());
-            Assert.False(GameManager.instance.boardScript.AccessStack(column).GetWeapon());
+            Assert.False(GameManager.instance.boardScript.AccessStack(column).HasWeapon());
         }
     }
 
@@ -283,11 +283,11 @@ public class GameTests : IDisposable
         BoardManager board = QuietBoard();
         BuildStacks(board, 0, new[] { 0, 0, 0 });
         Stacks stack = board.AccessStack(0);
-        Assert.True(stack.GetWeapon());
+        Assert.True(stack.HasWeapon());
         Assert.Empty(stack.GetBlocks());
         Assert.Null(Find<Blocks>());
-        Assert.Equal("Bomb", stack.SaveWeapon().tag);
-        Assert.Equal("(0.00, 1.10, 0.00)", stack.SaveWeapon().transform.position.ToString());
+        Assert.Equal("Bomb", stack.GetWeapon().tag);
+        Assert.Equal("(0.00, 1.10, 0.00)", stack.GetWeapon().transform.position.ToString());
         Assert.True(Find("Weapon Sound").GetComponent<AudioSource>().isPlaying);
     }
 
@@ -296,9 +296,9 @@ public class GameTests : IDisposable
     {
         BoardManager board = QuietBoard();
         BuildStacks(board, 0, new[] { 1, 1, 1 }, new[] { 2, 2, 2 }, new[] { 0, 1, 2 });
-        Assert.Equal("Powder(Clone)", board.AccessStack(0).SaveWeapon().name);
-        Assert.Equal("Blue Pencil(Clone)", board.AccessStack(1).SaveWeapon().name);
-        Assert.Equal("Pencil(Clone)", board.AccessStack(2).SaveWeapon().name);
+        Assert.Equal("Powder(Clone)", board.AccessStack(0).GetWeapon().name);
+        Assert.Equal("Blue Pencil(Clone)", board.AccessStack(1).GetWeapon().name);
+        Assert.Equal("Pencil(Clone)", board.AccessStack(2).GetWeapon().name);
 
         GameObject late = Spawn(board.blocks[0], 2f, 27f);
         Run("wait 10.1");
